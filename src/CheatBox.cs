@@ -1,0 +1,30 @@
+using UnityEngine;
+
+public class CheatBox : MonoBehaviour
+{
+    public float lifeTime = 15f;
+    private Animator anim;
+
+    // Start is called before the first frame update
+    void Start()
+    {
+        anim = GetComponent<Animator>();
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        lifeTime -= Time.deltaTime;
+
+        if (lifeTime <= 0)
+        {
+            Die();
+        }
+    }
+
+    private void Die()
+    {
+        anim.Play("CheatBoxDie");
+        Destroy(gameObject, anim.GetCurrentAnimatorStateInfo(0).length);
+    }
+}
