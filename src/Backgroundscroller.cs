@@ -23,6 +23,6 @@ public class Backgroundscroller : MonoBehaviour
     void Update()
     {
         transform.position = new Vector3(startPosX + ((playerStartPosX - player.transform.position.x) * 0.1f) * moveSpeedX,
-            startPosY + ((startPosY - player.transform.position.y) * 0.1f) * moveSpeedY, transform.position.z);
+            startPosY + ((playerStartPosY - player.transform.position.y) * 0.1f) * moveSpeedY, transform.position.z);
     }
 }

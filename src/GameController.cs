@@ -292,6 +292,10 @@ public class GameController : Invoker
     // see cheats
     public void SetSuperBouncy(bool setBouncy)
     {
+        // Every load of the cheat list calls this again: old materials are recorded only once, and
+        // given back only once.
+        if (setBouncy == (superBouncyColliders != null))
+            return;
         if(setBouncy)
         {
             // initi
@@ -323,6 +327,7 @@ public class GameController : Invoker
                     collider.sharedMaterial = superBouncyMaterials[i];
                     i++;
                 }
+                superBouncyColliders = null;
             }
         }
     }

@@ -24,6 +24,13 @@ public abstract class EngineTest
     protected static GameObject Make(string name, float x = 0, float y = 0, GameObject parent = null, bool active = true, string tag = "Untagged") =>
         Example.Make(name, x, y, parent, active, tag);
 
+    protected static BoxCollider2D Box(GameObject obj, bool trigger = false) => Example.Collider<BoxCollider2D>(obj, trigger);
+
+    // A contact as the host delivers it.
+    protected static void Enter(GameObject obj, Collider2D other) => obj.SendMessage("OnTriggerEnter2D", other);
+
+    protected static void Collide(GameObject obj, Collider2D other) => obj.SendMessage("OnCollisionEnter2D", new Collision2D(other));
+
     protected static void Press(KeyCode key)
     {
         Input.SetKey(key, true);
