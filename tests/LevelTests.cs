@@ -313,4 +313,28 @@ public class LevelTests : EngineTest
         Example.Play(0.12f);
         Assert.True(bird == null);
     }
+
+    [Fact]
+    public void TheConsoleTakesTheListsCommandsButNothingWhilePaused()
+    {
+        var field = Example.cheatMenu.GetComponentInChildren<TMP_InputField>();
+        Type(field, "nosuchcheat");
+        Assert.StartsWith("The Cheat 'nosuchcheat' does not exist.", Example.cheatMenu.currentCheatMessage);
+        Host.Frame(0.02f);
+        Assert.Equal(Example.cheatMenu.currentCheatMessage, GameObject.Find("CheatMessage(Clone)").GetComponent<OverlayCheatMessage>().description.text);
+
+        Type(field, "supersecretprivatespecialstuff=true");
+        Assert.True(CheatList.cheats.All(c => c.IsActive() && c.unlocked));
+        Type(field, "resetcheats");
+        Assert.False(CheatList.IsAnyCheatActive());
+        Type(field, "lockcheats");
+        Assert.DoesNotContain("\"unlocked\":true", PlayerPrefs.GetString("CheatList"));
+        Type(field, "resethighscores");
+        Assert.True(PlayerPrefs.HasKey("Highscore_Tutorial") && !PlayerPrefs.HasKey("Highscore_HelpMenu"));
+
+        Press(KeyCode.Escape);
+        Type(field, "godmode");
+        Assert.Equal("", field.text);
+        Assert.Equal(0, PlayerPrefs.GetInt("godmode"));
+    }
 }
