@@ -86,6 +86,7 @@ namespace UnityEngine
     {
         internal string state;
 
+        public float normalizedTime { get; internal set; }
         public float length => 0f;
         public bool IsName(string name) => state == name;
     }
@@ -93,14 +94,20 @@ namespace UnityEngine
     public class Animator : Behaviour
     {
         public float speed = 1f;
-        public string state = "";
+        private string state = "";
+        private float normalizedTime;
         private List<string> trueParameters = new List<string>();
 
-        public void Play(string stateName) => state = stateName;
-        public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
+        public void Play(string stateName) => Play(stateName, 0, 0f);
         public void SetTrigger(string name) => SetBool(name, true);
         public bool GetBool(string name) => trueParameters.Contains(name);
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state };
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state, normalizedTime = normalizedTime };
+
+        public void Play(string stateName, int layer, float normalizedTime)
+        {
+            state = stateName;
+            this.normalizedTime = normalizedTime;
+        }
 
         public void SetBool(string name, bool value)
         {
