@@ -337,4 +337,88 @@ public class LevelTests : EngineTest
         Assert.Equal("", field.text);
         Assert.Equal(0, PlayerPrefs.GetInt("godmode"));
     }
+
+    [Fact]
+    public void CrouchOnATunnelMovesThePlayerToItsTargetAndGivesMovementBack()
+    {
+        var tunnel = Make("Tunnel", 3);
+        var controller = tunnel.AddComponent<TunnelController>();
+        Example.Particles("TunnelParticles", tunnel, true);
+        controller.target = Make("TunnelExit", 20, 5);
+        controller.mask = Make("Mask", active: false);
+        controller.templateMask = Make("TemplateMask", active: false);
+        Host.Frame(0.02f);
+        Enter(tunnel, player.GetComponent<BoxCollider2D>());
+        Input.SetButton("Crouch", true);
+        Host.Frame(0.02f);
+        Assert.Equal(new Vector3(20, 5.5f, 0), player.transform.position);
+        Assert.Equal(0, GameObject.Find("Main Camera").transform.position.y);
+        Assert.True(player.GetComponent<PlayerMovement>().disableMovement && controller.mask.activeSelf);
+        Assert.True(player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("PlayerOutTunnel"));
+        Assert.NotNull(GameObject.Find("TemplateMask(Clone)"));
+        Host.Frame(0.02f);
+        Assert.False(player.GetComponent<PlayerMovement>().disableMovement || controller.mask.activeSelf);
+        Assert.Null(GameObject.Find("TemplateMask(Clone)"));
+    }
+
+    [Fact]
+    public void AStompComesOncePerFlightWallsStopPushingAndJumpsAreBufferedAndCooledDown()
+    {
+        var character = player.GetComponent<CharacterController2D>();
+        character.maxSpeed = new Vector2(5, 1000);
+        player.GetComponent<PlayerMovement>().disableMovement = true;
+        body.bodyType = RigidbodyType2D.Kinematic;
+        System.Action<int, bool, bool> move = (steps, crouch, jump) =>
+        {
+            body.velocity = Vector2.zero;
+            for (int i = 0; i < steps; i++)
+                character.Move(0, crouch, jump && i == 0);
+        };
+
+        move(1, true, false);
+        Assert.Equal(-10, body.velocity.y);
+        move(1, true, false);
+        Assert.Equal(0, body.velocity.y);
+        move(1, false, false);
+        move(1, true, false);
+        Assert.Equal(-10, body.velocity.y);
+
+        character.SideCheck("right", true);
+        body.velocity = Vector2.zero;
+        character.Move(0.5f, false, false);
+        Assert.Equal(0, body.velocity.x);
+        character.Move(-0.5f, false, false);
+        Assert.True(body.velocity.x < 0);
+        character.SideCheck("right", false);
+
+        move(1, false, true);
+        Assert.Equal(440, body.velocity.y, 1);
+        move(1, false, true);
+        Assert.Equal(0, body.velocity.y);
+        Frames(0.06f);
+        move(6, false, false);
+        move(3, false, true);
+        Assert.Equal(0, body.velocity.y);
+        character.SideCheck("ground", true);
+        character.Move(0, false, false);
+        Assert.Equal(440, body.velocity.y, 1);
+        Frames(0.06f);
+        move(6, false, false);
+        move(6, false, true);
+        character.SideCheck("ground", true);
+        character.Move(0, false, false);
+        Assert.Equal(0, body.velocity.y);
+    }
+
+    [Fact]
+    public void ADelayedCallRunsOnceWhicheverInvokerUpdatesFirstAndCountsUnscaledTime()
+    {
+        int calls = 0;
+        Invoker.InvokeDelayed(() => calls++, 0.1f);
+        Time.timeScale = 0;
+        Frames(0.08f);
+        Assert.Equal(0, calls);
+        Frames(0.1f);
+        Assert.Equal(1, calls);
+    }
 }
