@@ -51,6 +51,7 @@ public static class Example
         while (player.transform.position.x < spikeBall.transform.position.x - 3)
             Play(0.02f);
         Tap("Jump", () => Input.SetButton("Crouch", player.transform.position.x >= spikeBall.transform.position.x), 2);
+        Input.SetButton("Crouch", false);
         Console.WriteLine($"stomp the spike ball: {kudosCounter.text.text}");
 
         Input.SetAxis("Horizontal", 0);
@@ -215,7 +216,8 @@ public static class Example
         kudosCounter.text = kudos.AddComponent<Text>();
         var time = Make("TimeCounter").AddComponent<TimeController>();
         time.timeText = time.gameObject.AddComponent<Text>();
-        Make("SceneManager").AddComponent<SceneTransitions>().anim = GameObject.Find("SceneManager").AddComponent<Animator>();
+        var transitions = Make("SceneManager").AddComponent<SceneTransitions>();
+        transitions.anim = transitions.gameObject.AddComponent<Animator>();
         Make("EventSystem").AddComponent<EventSystem>();
 
         var gameController = Make("GameController");

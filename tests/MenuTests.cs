@@ -14,7 +14,8 @@ public class MenuTests : EngineTest
             SceneManager.AddScene(scene, () =>
             {
                 Make("Built in " + scene);
-                Make("SceneManager").AddComponent<SceneTransitions>().anim = GameObject.Find("SceneManager").AddComponent<Animator>();
+                var transitions = Make("SceneManager").AddComponent<SceneTransitions>();
+                transitions.anim = transitions.gameObject.AddComponent<Animator>();
                 Make("EventSystem").AddComponent<EventSystem>();
             });
         SceneManager.LoadScene("GameMenu");

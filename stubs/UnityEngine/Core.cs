@@ -152,7 +152,7 @@ namespace UnityEngine
 
     public enum CursorLockMode
     {
-        None, Locked, Confined
+        None, Confined
     }
 
     public static class Cursor

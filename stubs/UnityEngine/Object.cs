@@ -23,22 +23,22 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         private static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 
-        public static T Instantiate<T>(T original) where T : Object
+        public static GameObject Instantiate(GameObject original)
         {
             var copy = Copy(original, null);
-            copy.transform.position = CopiedObject(original).transform.position;
-            copy.transform.rotation = CopiedObject(original).transform.rotation;
-            return Result(original, copy);
+            copy.transform.position = original.transform.position;
+            copy.transform.rotation = original.transform.rotation;
+            return copy;
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object => Result(original, Copy(original, parent));
+        public static GameObject Instantiate(GameObject original, Transform parent) => Copy(original, parent);
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
             var copy = Copy(original, null);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
-            return Result(original, copy);
+            return copy;
         }
 
         public static void Destroy(Object obj, float t = 0f) => Host.Destroy(obj, t);
@@ -48,17 +48,12 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Host.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
 
-        private static GameObject CopiedObject(Object original) => original as GameObject ?? ((Component)original).gameObject;
-
-        private static T Result<T>(T original, GameObject copy) where T : Object =>
-            original is Component ? (T)(Object)copy.components[CopiedObject(original).components.IndexOf((Component)(Object)original)] : (T)(Object)copy;
-
         // Copies the object with its children and components, field by field; references into the
         // copied tree point at their copies, those outside stay.
-        private static GameObject Copy(Object original, Transform parent)
+        private static GameObject Copy(GameObject original, Transform parent)
         {
             var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-            var copy = CopyTree(CopiedObject(original), map);
+            var copy = CopyTree(original, map);
             copy.name += "(Clone)";
             foreach (var pair in map.ToList())
             {
@@ -135,8 +130,7 @@ namespace UnityEngine
         public string tag = "Untagged";
         public bool activeSelf { get; internal set; } = true;
         public Transform transform { get; }
-        public GameObject gameObject => this;
-        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public GameObject(string name)
         {
@@ -206,7 +200,6 @@ namespace UnityEngine
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public override string name { get => gameObject.name; set => gameObject.name = value; }
-        public string tag => gameObject.tag;
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
@@ -237,7 +230,7 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition;
-        public Quaternion localRotation = Quaternion.identity;
+        internal Quaternion localRotation = Quaternion.identity;
         public Vector3 localScale = Vector3.one;
 
         // Setting the parent keeps the world position and rotation.

@@ -40,9 +40,9 @@ namespace UnityEngine
         public void AddForce(Vector3 force) => velocity += force * Time.fixedDeltaTime;
     }
 
-    public static class Physics2D
+    internal static class Physics2D
     {
-        public static Vector2 gravity = new Vector2(0, -9.81f);
+        private static readonly Vector2 gravity = new Vector2(0, -9.81f);
 
         // One fixed step: Dynamic bodies gain gravity and lose speed to drag; all but Static move.
         internal static void Step()
@@ -90,14 +90,15 @@ namespace UnityEngine
     // Built by the host from the other side's collider.
     public class Collision2D
     {
+        private readonly Collider2D other;
+
         public Collision2D(Collider2D other)
         {
-            collider = other;
+            this.other = other;
         }
 
-        public Collider2D collider { get; }
-        public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
+        public GameObject gameObject => other.gameObject;
+        public Transform transform => other.transform;
     }
 
     public struct ContactPoint
@@ -128,7 +129,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
-        public float distance;
     }
 
     public static class Physics
@@ -137,7 +137,7 @@ namespace UnityEngine
         public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance)
         {
             hit = default;
-            hit.distance = maxDistance;
+            float nearest = maxDistance;
             foreach (var box in Object.FindObjectsOfType<BoxCollider>().Where(b => b.enabled))
             {
                 Vector3 center = box.transform.position, half = box.transform.lossyScale * 0.5f;
@@ -156,10 +156,10 @@ namespace UnityEngine
                     near = Math.Max(near, Math.Min(t1, t2));
                     far = Math.Min(far, Math.Max(t1, t2));
                 }
-                if (near <= far && near < hit.distance)
+                if (near <= far && near < nearest)
                 {
                     hit.transform = box.transform;
-                    hit.distance = near;
+                    nearest = near;
                 }
             }
             return hit.transform != null;

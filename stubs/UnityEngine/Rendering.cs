@@ -120,7 +120,7 @@ namespace UnityEngine
     // An orthographic camera at its position, looking along +z, over a 1920 x 1080 screen.
     public class Camera : Behaviour
     {
-        public float orthographicSize = 5f;
+        private const float orthographicSize = 5f;
 
         public static Camera main => GameObject.FindGameObjectsWithTag("MainCamera").Select(o => o.GetComponent<Camera>()).FirstOrDefault(c => c != null && c.enabled);
 

@@ -55,9 +55,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public PointerEventData(EventSystem eventSystem)
-        {
-        }
     }
 
     public interface IPointerEnterHandler
@@ -85,12 +82,15 @@ namespace UnityEngine.Events
         private readonly List<UnityAction> calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
 
+        // As in the engine, a listener whose object is destroyed is not called.
         public void Invoke()
         {
             foreach (var call in calls.ToArray())
-                call();
+            {
+                if (!(call.Target is Object target) || target != null)
+                    call();
+            }
         }
     }
 
@@ -99,12 +99,14 @@ namespace UnityEngine.Events
         private readonly List<UnityAction<T0>> calls = new List<UnityAction<T0>>();
 
         public void AddListener(UnityAction<T0> call) => calls.Add(call);
-        public void RemoveListener(UnityAction<T0> call) => calls.Remove(call);
 
         public void Invoke(T0 arg0)
         {
             foreach (var call in calls.ToArray())
-                call(arg0);
+            {
+                if (!(call.Target is Object target) || target != null)
+                    call(arg0);
+            }
         }
     }
 }
