@@ -23,13 +23,7 @@ namespace UnityEngine
         public override int GetHashCode() => base.GetHashCode();
         private static bool IsNull(Object o) => ReferenceEquals(o, null) || o.destroyed;
 
-        public static GameObject Instantiate(GameObject original)
-        {
-            var copy = Copy(original, null);
-            copy.transform.position = original.transform.position;
-            copy.transform.rotation = original.transform.rotation;
-            return copy;
-        }
+        public static GameObject Instantiate(GameObject original) => Instantiate(original, original.transform.position, original.transform.rotation);
 
         public static GameObject Instantiate(GameObject original, Transform parent) => Copy(original, parent);
 
