@@ -18,6 +18,7 @@ public static class Example
     public static KudosController kudosCounter;
     public static HighscoreTable table;
     private static readonly HashSet<Collider2D> touching = new HashSet<Collider2D>();
+    private static Collider2D floor;
 
     public static void Main()
     {
@@ -99,10 +100,10 @@ public static class Example
             {
                 body.position = new Vector2(body.position.x, 0);
                 body.velocity = new Vector2(body.velocity.x, Math.Max(0, body.velocity.y));
-                player.GetComponent<CharacterController2D>().groundCheck.gameObject.SendMessage("OnTriggerStay2D", GameObject.Find("Floor").GetComponent<Collider2D>());
+                player.GetComponent<CharacterController2D>().groundCheck.gameObject.SendMessage("OnTriggerStay2D", floor);
             }
             var box = player.GetComponent<BoxCollider2D>();
-            foreach (var other in UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => c.transform.Root() != player.transform && c.name != "Floor"))
+            foreach (var other in UnityEngine.Object.FindObjectsOfType<Collider2D>().Where(c => c.transform.Root() != player.transform && c != floor))
             {
                 if (!Overlap(box, other) || !box.enabled || !other.enabled)
                     touching.Remove(other);
@@ -169,7 +170,7 @@ public static class Example
     public static void BuildLevel1()
     {
         touching.Clear();
-        Collider<BoxCollider2D>(Make("Floor", 20, -1), false, 100);
+        floor = Collider<BoxCollider2D>(Make("Floor", 20, -1), false, 100);
         var camera = Make("Main Camera", tag: "MainCamera");
         camera.AddComponent<Camera>();
         var cameraController = camera.AddComponent<CameraController>();
