@@ -446,7 +446,7 @@ public class PieceTests : EngineTest
     {
         MainCamera();
         Random.InitState(1);
-        var part = Make("Part", 0, 0, shelf);
+        var part = Make("Part", active: false);
         part.AddComponent<Rigidbody>();
         part.AddComponent<MeshRenderer>();
         part.AddComponent<Animator>();
@@ -474,6 +474,7 @@ public class PieceTests : EngineTest
         var parts = Object.FindObjectsOfType<DieWithAnim>();
         Assert.Equal(3, parts.Length);
         Assert.All(parts, p => Assert.NotNull(p.GetComponent<MeshRenderer>().material.mainTexture));
+        Assert.All(parts, p => Assert.InRange(p.GetComponent<Rigidbody>().velocity.magnitude, 0.99f, 1.01f));
         Frames(0.9f);
         Assert.True(timed == null);
         Frames(0.2f);
