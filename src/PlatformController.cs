@@ -39,7 +39,7 @@ public class PlatformController : MonoBehaviour
     private void Move()
     {
         Vector2 objPos = GetComponent<Rigidbody2D>().position;
-        if (lastDistToVert - (startPos + vertice - objPos).magnitude < 0  || rb.velocity.magnitude <= 0)// checks if distance to goal is getting larger, or if the velocity is 0, so it should choose new vertice
+        if (tempRestTime <= 0 && (lastDistToVert - (startPos + vertice - objPos).magnitude < 0  || rb.velocity.magnitude <= 0))// unless resting, checks if distance to goal is getting larger, or if the velocity is 0, so it should choose new vertice
         {
             if (vertices.IndexOf(vertice) < vertices.Count - 1) // next vertice, or first
             {
@@ -51,17 +51,15 @@ public class PlatformController : MonoBehaviour
             }
             
             tempRestTime = restTime;
+            rb.velocity = Vector2.zero; // stands still during the rest
             tempDir = System.Math.Sign((vertice - new Vector2(transform.position.x, transform.position.y)).magnitude); // updates new direction
         }
         lastDistToVert = (startPos + vertice - objPos).magnitude; // for new rest checking
 
+        tempRestTime -= Time.fixedDeltaTime; // decreases timer
         if (tempRestTime <= 0)
         {
             rb.velocity = (vertice + startPos - rb.position).normalized * speed*Time.fixedDeltaTime; // moves into direction
-        }
-        else
-        {
-            tempRestTime -= Time.fixedDeltaTime; // decreases timer
         }
     }
 

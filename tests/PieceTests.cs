@@ -187,17 +187,21 @@ public class PieceTests : EngineTest
         var platform = Make("Platform").AddComponent<PlatformController>();
         var body = platform.gameObject.AddComponent<Rigidbody2D>();
         body.bodyType = RigidbodyType2D.Kinematic;
-        platform.vertices = new List<Vector2> { Vector2.zero, new Vector2(4, 0) };
+        platform.vertices = new List<Vector2> { Vector2.zero, new Vector2(2, 0), new Vector2(2, 1) };
         platform.speed = 100;
-        float farthest = 0;
-        for (int i = 0; i < 150; i++)
-        {
-            Host.Frame(0.02f);
-            farthest = System.Math.Max(farthest, body.position.x);
-        }
-        Assert.InRange(farthest, 3.9f, 4.1f);
-        Assert.InRange(body.position.x, 0, 3.5f);
-        Assert.True(body.velocity.x < 0);
+        platform.restTime = 0.3f;
+        Frames(0.2f);
+        Assert.Equal(Vector2.zero, body.position);
+        Frames(1.2f);
+        var rest = body.position;
+        Assert.InRange((rest - new Vector2(2, 0)).magnitude, 0, 0.01f);
+        Frames(0.2f);
+        Assert.Equal(rest, body.position);
+        Frames(0.4f);
+        Assert.InRange(body.position.x, 1.99f, 2.01f);
+        Assert.InRange(body.position.y, 0.5f, 0.9f);
+        Frames(0.6f);
+        Assert.True(body.velocity.x < 0 && body.velocity.y < 0);
     }
 
     [Fact]
