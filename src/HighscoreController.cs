@@ -58,6 +58,7 @@ public class HighscoreController : MonoBehaviour
             foreach (HighscoreEntry check in entryList) {
                 if (entry.score > check.score) {
                     i = entryList.IndexOf(check);
+                    break;
                 }
             }
             entryList.Insert(i, entry);
@@ -71,7 +72,9 @@ public class HighscoreController : MonoBehaviour
 
     // Save list to PlayerPrefs (Json)
     public void SaveList() {
-        string jsonString = JsonUtility.ToJson(entryList);
+        HighscoreList list = new HighscoreList();
+        list.entryList = entryList;
+        string jsonString = JsonUtility.ToJson(list);
         PlayerPrefs.SetString("Highscorelist", jsonString);
         
     }
@@ -80,7 +83,7 @@ public class HighscoreController : MonoBehaviour
     public void LoadList() {
         if (PlayerPrefs.HasKey("Highscorelist")) {
             string jsonString = PlayerPrefs.GetString("Highscorelist");
-            entryList = JsonUtility.FromJson<List<HighscoreEntry>>(jsonString);
+            entryList = JsonUtility.FromJson<HighscoreList>(jsonString).entryList;
             ApplyObjectsFromList();
         }else {
             GenerateList();
@@ -102,6 +105,7 @@ public class HighscoreController : MonoBehaviour
             HighscoreEntry entry = new HighscoreEntry("Playername "+i, Random.Range(0,50), Random.Range(0.5f,10), null);
             entryList.Add(entry);
         }
+        entryList.Sort((a, b) => b.score.CompareTo(a.score)); // highest first
     }
 
     // Update row object positions
@@ -110,6 +114,11 @@ public class HighscoreController : MonoBehaviour
         for (int i = 0; i < lineCount; i++) {
             entryList[i].rowObject.transform.position = new Vector3(offsetX, offsetY+(i*spacing), 0);
         }
+    }
+
+    [System.Serializable]
+    private class HighscoreList {
+        public List<HighscoreEntry> entryList;
     }
 
     [System.Serializable]

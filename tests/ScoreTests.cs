@@ -74,20 +74,30 @@ public class ScoreTests : EngineTest
             Frames(0.04f);
             return list;
         }
-        string[] Names(HighscoreController list) => list.GetComponentsInChildren<Text>().Where((t, i) => i % 4 == 0).Select(t => t.text).ToArray();
+        string[] Column(HighscoreController list, int column) => list.GetComponentsInChildren<Text>().Where((t, i) => i % 4 == column).Select(t => t.text).ToArray();
+        int[] Scores(HighscoreController list) => Column(list, 3).Select(int.Parse).ToArray();
 
         var first = List();
-        Assert.Equal(10, Names(first).Length);
-        Assert.Contains("Playername 0", Names(first));
+        Assert.Equal(10, Column(first, 0).Length);
+        Assert.Contains("Playername 0", Column(first, 0));
+        Assert.Equal(Scores(first).OrderByDescending(x => x), Scores(first));
         var row = first.GetComponentsInChildren<Text>().Take(4).Select(t => t.text).ToArray();
         Assert.Equal(row[3], Mathf.RoundToInt(int.Parse(row[1]) * 100 / float.Parse(row[2])).ToString());
 
-        first.AddScore("Best", 500, 1);
+        first.AddScore("Ann", 500, 1);
         Frames(0.02f);
-        Assert.Contains("Best", Names(first));
-        Assert.Contains("\"name\":\"Best\"", PlayerPrefs.GetString("Highscorelist"));
+        var middle = Scores(first)[5];
+        first.AddScore("Bob", 1, 100f / (middle + 1));
+        first.AddScore("Cid", 0, 1);
+        Frames(0.02f);
+        var names = Column(first, 0);
+        Assert.Equal(new[] { "Ann", "Bob" }, names.Where(n => !n.StartsWith("Playername")));
+        Assert.Equal(0, System.Array.IndexOf(names, "Ann"));
+        Assert.Equal(middle, Scores(first)[System.Array.IndexOf(names, "Bob") + 1]);
+        Assert.Equal(Scores(first).OrderByDescending(x => x), Scores(first));
+        Assert.Contains("\"name\":\"Bob\"", PlayerPrefs.GetString("Highscorelist"));
         Object.Destroy(first.gameObject);
-        Assert.Contains("Best", Names(List()));
+        Assert.Equal(names, Column(List(), 0));
     }
 
     [Fact]

@@ -124,8 +124,9 @@ namespace UnityEngine
     {
         private static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new FieldResolver() };
 
-        public static string ToJson(object obj) => JsonConvert.SerializeObject(obj, settings);
-        public static T FromJson<T>(string json) => JsonConvert.DeserializeObject<T>(json, settings);
+        // As in the engine, only an object (a class or struct) stands at the top, never a list or array.
+        public static string ToJson(object obj) => obj is System.Collections.ICollection ? "{}" : JsonConvert.SerializeObject(obj, settings);
+        public static T FromJson<T>(string json) => typeof(System.Collections.ICollection).IsAssignableFrom(typeof(T)) ? throw new ArgumentException("JSON must represent an object type.") : JsonConvert.DeserializeObject<T>(json, settings);
 
         private class FieldResolver : DefaultContractResolver
         {
