@@ -132,8 +132,9 @@ public class GameController : Invoker
             PauseGame(true);
             levelComplete = true;
 
-            // The score comes from the kudos count and the elapsed time, and IsHighscore receives
-            // the same two values.
+            // The timer stops, so the score, IsHighscore and the saved entry get the same kudos count
+            // and elapsed time.
+            timeCounter.stopCounting = true;
             score = highscore.CalculateScore(kudosCounter.GetAmount(), timeCounter.currTime);
 
             winParticles.SetActive(true);

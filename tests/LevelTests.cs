@@ -170,6 +170,8 @@ public class LevelTests : EngineTest
         Assert.False(controller.highscoreDialog.activeSelf);
         var names = Example.table.GetRows().Select(r => r.GetComponentInChildren<TextMeshProUGUI>().text).ToList();
         Assert.Equal(new[] { "Wired", "Tester", "Enix G." }, names.Take(3));
+        var entry = Example.table.GetRows()[1].GetComponentsInChildren<TextMeshProUGUI>().Select(t => t.text);
+        Assert.Equal(new[] { "Tester", "5", controller.timeCounter.currTime.ToString("0.000") + " s", controller.GetScore().ToString() }, entry);
         Assert.Contains("\"name\":\"Tester\"", PlayerPrefs.GetString("Highscore_Level1"));
     }
 
