@@ -19,7 +19,7 @@ public class Bouncer : MonoBehaviour
         startPos = rb.position;
     }
 
-    void Update()
+    void FixedUpdate()
     {
         Move();
     }

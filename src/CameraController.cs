@@ -60,17 +60,16 @@ public class CameraController : MonoBehaviour
             b.isTrigger = !b.isTrigger;
             b.isTrigger = !b.isTrigger; ;
         }
-        // Lerp clamps its factor to 0..1, so with scrollSpeed 1 the result is exactly pos and the
-        // camera moves 3.5 units per unscaled second. Unscaled time keeps it moving while
-        // timeScale is 0.
+        // With scrollSpeed 1 the camera moves 3.5 units per unscaled second. Unscaled time keeps it
+        // moving while timeScale is 0.
         Vector3 pos = new Vector3(3.5f * Time.unscaledDeltaTime, 0, 0);
         if (toStart)
         {
-            transform.position -= Vector3.Lerp(transform.position, pos, scrollSpeed);
+            transform.position -= pos * scrollSpeed;
         }
         else
         {
-            transform.position += Vector3.Lerp(transform.position, pos, scrollSpeed);
+            transform.position += pos * scrollSpeed;
         }
 
         // Reaching either marker reverses the direction; the end check sits 0.1 past levelEnd.

@@ -23,16 +23,17 @@ public class CameraMover : MonoBehaviour
     void Update()
     {
         cam.transform.LookAt(center);
-        if (Input.GetMouseButtonDown(3))
+        if (Input.GetMouseButton(3))
         {
 
             float rotXaxis = Input.GetAxis("MouseX") * sensitivity;
             float rotYaxis = Input.GetAxis("MouseY") * sensitivity;
 
             Quaternion rotX = Quaternion.AngleAxis(rotXaxis, transform.up);
-            Quaternion rotY = Quaternion.AngleAxis(rotYaxis, transform.up);
+            Quaternion rotY = Quaternion.AngleAxis(rotYaxis, cam.transform.right);
 
-            cam.transform.position = center + (rotX * rotY) * currDir;
+            currDir = (rotX * rotY) * currDir;
+            cam.transform.position = center + currDir;
         }
     }
 }

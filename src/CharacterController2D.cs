@@ -1,7 +1,7 @@
 /*
  * Drives the player's Rigidbody2D from per-step input passed to Move, which uses
  * Time.fixedDeltaTime for its timers. Sensor colliders report through SideCheck, setting the wall
- * flags and the grounded flag. Grounded is set only by the ground sensor and cleared only by
+ * flags and the grounded flag. Grounded follows the ground sensor and is also cleared by
  * SetGroundedFalse, which is scheduled 0.05 seconds after a jump. Move smooths horizontal velocity
  * toward the input unless the player pushes into a wall, flips the sprite, applies a buffered jump
  * with a cooldown, and stomps on crouch. Cheat state from CheatList changes jump force, speed and
@@ -108,7 +108,7 @@ public class CharacterController2D : MonoBehaviour
 	// Called when recieving information from the sensors, distrubites the informatoin to the respective fields.
 	public void SideCheck(string name, bool touching)
     {
-		// A false report from the ground sensor is ignored. landEvent fires only on a change from
+		// The ground sensor's report sets the grounded flag. landEvent fires only on a change from
 		// not grounded to grounded.
 		switch (name)
         {
@@ -119,9 +119,9 @@ public class CharacterController2D : MonoBehaviour
 				touchRight = touching;
 				break;
 			case "ground":
-				if (!m_Grounded)
+				if (!m_Grounded && touching)
 					landEvent.Invoke();
-				m_Grounded = true;
+				m_Grounded = touching;
 				break;
         }
     }
@@ -134,9 +134,8 @@ public class CharacterController2D : MonoBehaviour
 		var emission = particles.emission;
 		if (m_Rigidbody2D.velocity.magnitude >= 0.1f)
 		{
-			// Vector2.Angle is unsigned, from 0 to 180, so velocities (0, 5) and (0, -5) both give
-			// 90 degrees.
-			float angle = Vector2.Angle(new Vector2(1, 0), m_Rigidbody2D.velocity);
+			// Signed, from -180 to 180: velocities (0, 5) and (0, -5) give 90 and -90 degrees.
+			float angle = Vector2.SignedAngle(new Vector2(1, 0), m_Rigidbody2D.velocity);
 			particles.gameObject.transform.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
 			emission.enabled = true;
 		}
@@ -256,10 +255,9 @@ public class CharacterController2D : MonoBehaviour
 
         }
 
-        // += adds both components, so while rising the current x velocity is added a second time
-        // and the new upward velocity comes on top of the existing one.
+        // While rising the new upward velocity comes on top of the existing one; x is kept.
         if (m_Rigidbody2D.velocity.y > 0)
-			m_Rigidbody2D.velocity += velocity;
+			m_Rigidbody2D.velocity += new Vector2(0, velocity.y);
 		else
 			m_Rigidbody2D.velocity = velocity;
 	}

@@ -25,6 +25,8 @@ public class CheatBox : MonoBehaviour
     private void Die()
     {
         anim.Play("CheatBoxDie");
+        anim.Update(0); // Play takes effect at the next update, so the length is read after one
+        enabled = false; // dies once
         Destroy(gameObject, anim.GetCurrentAnimatorStateInfo(0).length);
     }
 }

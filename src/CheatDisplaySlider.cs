@@ -18,6 +18,7 @@ public class CheatDisplaySlider : MonoBehaviour
     private Vector3 originalPos;
     
     private bool slidingIn = true;
+    private Vector3 newPos; // smoothing velocity, kept between frames
 
 
     // Start is called before the first frame update
@@ -32,7 +33,6 @@ public class CheatDisplaySlider : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        Vector3 newPos = new Vector3();
         Vector3 toMove = new Vector3();
         if (slidingIn)
         {

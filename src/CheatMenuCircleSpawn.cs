@@ -76,8 +76,8 @@ public class CheatMenuCircleSpawn : MonoBehaviour
         {
             ValidateCheat(allowed);
             PlayerPrefs.SetInt(allowed, 0);
-            ShowCheatMessage("ResetCheats", "Deactivated ALL Cheats!", true);
         }
+        ShowCheatMessage("ResetCheats", "Deactivated ALL Cheats!", true);
     }
 
     void ToggleCheat(string cheatstring)

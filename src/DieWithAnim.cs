@@ -28,6 +28,8 @@ public class DieWithAnim : MonoBehaviour
     private void Die()
     {
         anim.Play(animName);
+        anim.Update(0); // Play takes effect at the next update, so the length is read after one
+        enabled = false; // dies once
         Destroy(gameObject, anim.GetCurrentAnimatorStateInfo(0).length); // https://answers.unity.com/questions/505197/destroy-gameobject-after-animation-end.html
     }
 }

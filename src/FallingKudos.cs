@@ -25,7 +25,6 @@ public class FallingKudos : RainDrop {
             // Reset falling pattern for a x,y position
             coinRain.DropCollected ();
             dead = true;
-            Died();
         }else if (collision.isTrigger == false && !collision.CompareTag ("CoinRain") && !collision.CompareTag ("Kudos") && !collision.gameObject.CompareTag ("Playerfeet")) {
             // Kudos hit an obstacle
             dead = true;

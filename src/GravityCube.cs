@@ -21,7 +21,7 @@ public class GravityCube : MonoBehaviour {
     // Start is called before the first frame update
     void Start () {
         anim = GetComponent<Animator> ();
-        if (Random.Range (0, 100) <= explosionChance) {
+        if (Random.Range (0, 100) < explosionChance) {
             timeToExplosion = Random.Range (timeToLife * .1f, timeToLife * 0.5f);
             willExplode = true;
         }
@@ -46,6 +46,7 @@ public class GravityCube : MonoBehaviour {
 
     public void Die () {
         anim.SetTrigger ("Disappear");
+        enabled = false; // dies once
         Destroy (gameObject, anim.GetCurrentAnimatorStateInfo (0).length);
     }
 

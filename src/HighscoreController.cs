@@ -39,7 +39,7 @@ public class HighscoreController : MonoBehaviour
         foreach (HighscoreEntry entry in entryList) {
             entry.rowObject = rowObjectList[i];
             entry.SetStrings();
-            entry.rowObject.transform.position = new Vector3(offsetX, offsetY + (i * spacing), 0);
+            entry.rowObject.transform.localPosition = new Vector3(offsetX, offsetY + (i * spacing), 0);
             i++;
         }
     }

@@ -16,7 +16,7 @@ public class MoveChain : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float angle = Mathf.Sin(Time.time) * maxAngle;
+        float angle = Mathf.Sin(Time.time * speed) * maxAngle;
         anker.transform.rotation = Quaternion.AngleAxis(angle, anker.transform.forward) * transform.rotation;
     }
 }

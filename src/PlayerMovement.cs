@@ -72,7 +72,7 @@ public class PlayerMovement : DeathObject
 
     void PlayerLanded()
     {
-        if (controller.m_Rigidbody2D.velocity.y >= 1f)
+        if (controller.m_Rigidbody2D.velocity.y < 1f)
         {
             walkAnimator.SetTrigger("Land");
         }

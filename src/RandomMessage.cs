@@ -91,7 +91,7 @@ public class RandomMessage : MonoBehaviour
     public string GetRandomMessageString()
     {
         string msg;
-        if (Random.Range(0, 100) <= rareTextChance)
+        if (Random.Range(0, 100) < rareTextChance)
             msg = rareMessages[Mathf.RoundToInt(Random.Range(0, rareMessages.Length))];
         else
         {

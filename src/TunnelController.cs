@@ -63,6 +63,7 @@ public class TunnelController : MonoBehaviour
         player.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0);
         player.transform.position = new Vector3(transform.position.x, player.transform.position.y, player.transform.position.z);
         anim.Play("PlayerInTunnel");
+        anim.Update(0); // Play takes effect at the next update, so the length is read after one
         float animTime = anim.GetCurrentAnimatorStateInfo(0).length;
         Invoke("TeleportPlayer", animTime);
     }
@@ -80,6 +81,7 @@ public class TunnelController : MonoBehaviour
             mainCamera.transform.position = new Vector3(mainCamera.transform.position.x, target.transform.position.y + cameraOffsetY, mainCamera.transform.position.z);
         }
         anim.Play("PlayerOutTunnel");
+        anim.Update(0);
         Invoke("EnablePlayerMovement", anim.GetCurrentAnimatorStateInfo(0).length);
     }
 

@@ -27,6 +27,6 @@ public class WireTransformer : MonoBehaviour
 
         BoxCollider2D bc = GetComponent<BoxCollider2D>(); // changes the boxcolliders size and position (so it matches the wire)
         bc.size = new Vector2(Mathf.Abs(firstObject.transform.position.x - secondObject.transform.position.x), bc.size.y);
-        bc.transform.position = secondObject.transform.position - firstObject.transform.position;
+        bc.transform.position = (secondObject.transform.position + firstObject.transform.position) / 2;
     }
 }

@@ -410,6 +410,9 @@ public class LevelTests : EngineTest
         character.SideCheck("ground", true);
         character.Move(0, false, false);
         Assert.Equal(0, body.velocity.y);
+        character.SideCheck("ground", false);
+        move(1, false, true);
+        Assert.Equal(0, body.velocity.y);
     }
 
     [Fact]

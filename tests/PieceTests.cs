@@ -361,6 +361,7 @@ public class PieceTests : EngineTest
         wire.gameObject.SendMessage("UpdateWire");
         Assert.Equal(new Vector3(4, 2, 0), wire.GetComponent<LineRenderer>().GetPosition(1));
         Assert.Equal(3, wire.GetComponent<BoxCollider2D>().size.x);
+        Assert.Equal(new Vector3(2.5f, 1.5f, 0), wire.transform.position);
     }
 
     [Fact]
@@ -372,10 +373,13 @@ public class PieceTests : EngineTest
         Input.SetAxis("MouseX", 90);
         Input.SetMouseButton(3, true);
         Host.Frame(0.02f);
-        Host.Frame(0.02f);
         Assert.Equal(-10, camera.transform.position.x, 3);
-        Assert.Equal(0, camera.transform.position.z, 3);
-        Assert.Equal(1, camera.transform.forward.x, 3);
+        Host.Frame(0.02f);
+        Assert.Equal(10, camera.transform.position.z, 3);
+        Input.SetAxis("MouseX", 0);
+        Input.SetAxis("MouseY", 90);
+        Host.Frame(0.02f);
+        Assert.Equal(10, System.Math.Abs(camera.transform.position.y), 3);
     }
 
     [Fact]
@@ -410,6 +414,9 @@ public class PieceTests : EngineTest
         Time.timeScale = 0;
         Host.Frame(1);
         Assert.Equal(5.5f, camera.transform.position.x, 3);
+        camera.scrollSpeed = 0.5f;
+        Host.Frame(1);
+        Assert.Equal(new Vector3(3.75f, 1, -10), camera.transform.position);
         Frames(2);
         Assert.True(camera.transform.position.x > 0.1f);
     }

@@ -66,7 +66,7 @@ public class ScoreTests : EngineTest
     {
         HighscoreController List()
         {
-            var obj = Make("List");
+            var obj = Make("List", 0, 5);
             var list = obj.AddComponent<HighscoreController>();
             list.templateRow = Make("Row", 0, 0, obj);
             for (int i = 0; i < 4; i++)
@@ -79,6 +79,7 @@ public class ScoreTests : EngineTest
 
         var first = List();
         Assert.Equal(10, Column(first, 0).Length);
+        Assert.All(first.GetComponentsInChildren<Text>(), t => Assert.Equal(5, t.transform.position.y));
         Assert.Contains("Playername 0", Column(first, 0));
         Assert.Equal(Scores(first).OrderByDescending(x => x), Scores(first));
         var row = first.GetComponentsInChildren<Text>().Take(4).Select(t => t.text).ToArray();

@@ -59,6 +59,7 @@ namespace UnityEngine
         public static bool GetKey(KeyCode key) => held.Contains("key " + key);
         public static bool GetKeyDown(KeyCode key) => down.Contains("key " + key);
         public static bool GetButtonDown(string buttonName) => down.Contains("button " + buttonName);
+        public static bool GetMouseButton(int button) => held.Contains("mouse " + button);
         public static bool GetMouseButtonDown(int button) => down.Contains("mouse " + button);
         public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out var value) ? value : 0f;
         public static float GetAxisRaw(string axisName) => GetAxis(axisName);

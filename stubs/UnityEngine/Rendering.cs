@@ -102,6 +102,8 @@ namespace UnityEngine
         public void SetTrigger(string name) => SetBool(name, true);
         public bool GetBool(string name) => trueParameters.Contains(name);
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { state = state, normalizedTime = normalizedTime };
+        // Play already takes effect at once here, and clips are not run, so there is nothing to advance.
+        public void Update(float deltaTime) { }
 
         public void Play(string stateName, int layer, float normalizedTime)
         {
