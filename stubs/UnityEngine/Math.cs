@@ -26,7 +26,7 @@ namespace UnityEngine
 
         // Unsigned, from 0 to 180 degrees.
         public static float Angle(Vector2 from, Vector2 to) => Vector3.Angle(from, to);
-        public static float SignedAngle(Vector2 from, Vector2 to) => from.x * to.y - from.y * to.x < 0 ? -Angle(from, to) : Angle(from, to);
+        public static float SignedAngle(Vector2 from, Vector2 to) => Vector3.Cross(from, to).z < 0 ? -Angle(from, to) : Angle(from, to);
     }
 
     public struct Vector3
