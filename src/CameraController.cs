@@ -54,11 +54,11 @@ public class CameraController : MonoBehaviour
         {
             var t = topCollider.GetComponent<BoxCollider2D>();
             t.isTrigger = !t.isTrigger;
-            t.isTrigger = !t.isTrigger; ;
+            t.isTrigger = !t.isTrigger;
 
             var b = bottomCollider.GetComponent<BoxCollider2D>();
             b.isTrigger = !b.isTrigger;
-            b.isTrigger = !b.isTrigger; ;
+            b.isTrigger = !b.isTrigger;
         }
         // With scrollSpeed 1 the camera moves 3.5 units per unscaled second. Unscaled time keeps it
         // moving while timeScale is 0.

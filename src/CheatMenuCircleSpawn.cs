@@ -112,7 +112,7 @@ public class CheatMenuCircleSpawn : MonoBehaviour
     {
 
         GameObject obj = Instantiate(cheatMessageTemplate);
-        Vector3 dir = Quaternion.AngleAxis((float)Random.Range(0, 360), transform.forward) * new Vector3(spawnRadius, 0, 0);
+        Vector3 dir = Quaternion.AngleAxis(Random.Range(0, 360), transform.forward) * new Vector3(spawnRadius, 0, 0);
         obj.transform.position = dir;
         obj.SetActive(true);
         obj.GetComponentInChildren<TMPro.TextMeshProUGUI>().text = text;

@@ -41,7 +41,7 @@ public class CubeRain : MonoBehaviour
         cube.transform.position = new Vector3(transform.position.x + Random.Range(-width/2f, width/2f), transform.position.y, transform.position.z);
         cube.transform.rotation = Random.rotation;
         cube.GetComponent<Rigidbody>().velocity = new Vector2(Random.Range(xSpeed*0.9f, xSpeed*1.1f), Random.Range(ySpeed*0.9f, ySpeed*1.1f));
-        cube.GetComponent<MeshRenderer>().material.mainTexture = sprites[Mathf.RoundToInt(Random.Range(0, sprites.Count))].texture;
+        cube.GetComponent<MeshRenderer>().material.mainTexture = sprites[Random.Range(0, sprites.Count)].texture;
     }
 
     private void OnDrawGizmosSelected()

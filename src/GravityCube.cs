@@ -56,7 +56,7 @@ public class GravityCube : MonoBehaviour {
             GetComponent<MeshRenderer> ().enabled = false;
 
             for (int i = 0; i < particleCount; i += 1) {
-                GameObject clone = Object.Instantiate (particles) as GameObject;
+                GameObject clone = Object.Instantiate (particles);
                 Vector3 noise = Random.onUnitSphere;
                 clone.transform.position = transform.position + noise * transform.localScale.x;
                 clone.transform.position = new Vector3 (clone.transform.position.x, clone.transform.position.y, transform.position.z);

@@ -43,7 +43,7 @@ public class Gun : MonoBehaviour {
         // Calculate force
         Vector2 force = (new Vector2(barrelTrans.up.x, barrelTrans.up.y) + AddNoiseOnAngle( -precision, precision)) * strength;
         // Spawn new bullet
-        GameObject clone = Instantiate(bullet, transform) as GameObject;
+        GameObject clone = Instantiate(bullet, transform);
         clone.transform.position = barrelTrans.GetChild(0).position;
         clone.GetComponent<Rigidbody2D>().AddForce(force);
     }

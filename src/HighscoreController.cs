@@ -25,7 +25,7 @@ public class HighscoreController : MonoBehaviour
     void CreateRowObjects() {
         rowObjectList = new List<GameObject>();
         for (int i = 0; i < lineCount; i++) {
-            GameObject clone = Instantiate(templateRow, this.transform) as GameObject;
+            GameObject clone = Instantiate(templateRow, this.transform);
             clone.transform.localPosition = new Vector3(offsetX, offsetY + (i * spacing), 0);
             clone.transform.parent = this.transform;
             clone.SetActive(true);
@@ -46,7 +46,7 @@ public class HighscoreController : MonoBehaviour
 
     // Checks whether the score beats the last entry
     public bool EvaluateScore(int kudos, float time) {
-        return new HighscoreEntry("", kudos, time, null).score > entryList[lineCount - 1].score; ;
+        return new HighscoreEntry("", kudos, time, null).score > entryList[lineCount - 1].score;
     }
 
     // Add new highscore if gathered most points, and save to list
@@ -150,7 +150,7 @@ public class HighscoreController : MonoBehaviour
                 if (i == 2)
                     currentRowObject.GetComponent<Text>().text = this.time.ToString();
                 if (i == 3)
-                    currentRowObject.GetComponent<Text>().text = this.score.ToString(); ;
+                    currentRowObject.GetComponent<Text>().text = this.score.ToString();
             }
         }
 

@@ -50,7 +50,7 @@ public class HighscoreTable : MonoBehaviour
         // Instanciate table lines
         rowObjects = new List<GameObject>();
         for (int i = 0; i < lineCount; i++) {
-            GameObject clone = Instantiate(templateRow, table.transform) as GameObject;
+            GameObject clone = Instantiate(templateRow, table.transform);
             clone.transform.localPosition = new Vector3(offsetX, offsetY + (i * spacing), 0);
             clone.SetActive(true);
             rowObjects.Add(clone);

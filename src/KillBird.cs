@@ -51,7 +51,7 @@ public class KillBird : DeathObject {
     }
 
     void Drop() {
-        GameObject drop = Instantiate(killDrop) as GameObject;
+        GameObject drop = Instantiate(killDrop);
         drop.transform.position = transform.position;
         drop.GetComponent<Rigidbody2D>().velocity = new Vector2(speed,0);
         drop.SetActive(true);
@@ -90,7 +90,7 @@ public class KillBird : DeathObject {
         if (collision.gameObject.CompareTag ("Player") && !dead) {
             kudosController.addKudos (drop);
             // Bounce Player a little
-            player.GetComponent<Rigidbody2D>().velocity = new Vector2 (player.GetComponent<Rigidbody2D>().velocity.x, bounceForce); ;
+            player.GetComponent<Rigidbody2D>().velocity = new Vector2 (player.GetComponent<Rigidbody2D>().velocity.x, bounceForce);
             DoDie();
         }
     }
@@ -98,7 +98,7 @@ public class KillBird : DeathObject {
     public void DoDie () {
         if (!dead) {
             // Destroy after _actual_ dying (To spare "Ease" Animation in other functions)
-            Invoker.InvokeDelayed (new Invokable (DestroyKillObject), 0.1f);
+            Invoker.InvokeDelayed (DestroyKillObject, 0.1f);
 
             // Make invisible and activate particles
             foreach (SpriteRenderer renderer in GetComponentsInChildren<SpriteRenderer> ())

@@ -92,10 +92,10 @@ public class RandomMessage : MonoBehaviour
     {
         string msg;
         if (Random.Range(0, 100) < rareTextChance)
-            msg = rareMessages[Mathf.RoundToInt(Random.Range(0, rareMessages.Length))];
+            msg = rareMessages[Random.Range(0, rareMessages.Length)];
         else
         {
-            msg = messages[Mathf.RoundToInt(Random.Range(0, messages.Length))];
+            msg = messages[Random.Range(0, messages.Length)];
         }
         return msg;
     }
