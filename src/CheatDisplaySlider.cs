@@ -18,7 +18,7 @@ public class CheatDisplaySlider : MonoBehaviour
     private Vector3 originalPos;
     
     private bool slidingIn = true;
-    private Vector3 newPos; // smoothing velocity, kept between frames
+    private Vector3 smoothVelocity; // kept between frames
 
 
     // Start is called before the first frame update
@@ -42,7 +42,7 @@ public class CheatDisplaySlider : MonoBehaviour
             toMove = originalPos;
         }
         
-        rb.MovePosition(Vector3.SmoothDamp(rb.position, toMove, ref newPos, Time.deltaTime * slideSpeed));
+        rb.MovePosition(Vector3.SmoothDamp(rb.position, toMove, ref smoothVelocity, Time.deltaTime * slideSpeed));
 
         lifeTime -= Time.deltaTime;
         if (lifeTime <= 0)

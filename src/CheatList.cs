@@ -87,12 +87,12 @@ public class CheatList
             // stored list; raw [a, c] or [b, a] replaces it.
             if (rawCheats.Count == cheats.Count)
             {
-                bool differenc = true;
+                bool sameNames = true;
                 for (int i = 0; i < rawCheats.Count; i++)
                 {
-                    differenc = (rawCheats[i].name == cheats[i].name) && differenc;
+                    sameNames = (rawCheats[i].name == cheats[i].name) && sameNames;
                 }
-                if (!differenc)
+                if (!sameNames)
                     cheats = rawCheats;
             }
             else

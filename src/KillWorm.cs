@@ -101,9 +101,9 @@ public class KillWorm : DeathObject
     /// <param name="direction">Direction to move</param>
     private void Jump(Vector2 direction)
     {
-        float fixedDeltaTime = Time.deltaTime;
-        if (fixedDeltaTime > 0.011f) fixedDeltaTime = 0.011f;
-        rb.AddForce((direction * fixedDeltaTime));
+        float time = Time.deltaTime;
+        if (time > 0.011f) time = 0.011f;
+        rb.AddForce(direction * time);
     }
 
     // If collides with player, you die, if destroyed kudos get added
