@@ -19,10 +19,8 @@ public class BreakpointFrame : MonoBehaviour
 
     void Update()
     {
-        float newDelta = Time.unscaledDeltaTime;
-
         lastTime = Time.unscaledDeltaTime;
-        currTime -= newDelta;
+        currTime -= Time.unscaledDeltaTime;
         if (currTime <= 0)
         {
             ToggleSprite();

@@ -172,11 +172,9 @@ public class CharacterController2D : MonoBehaviour
 
 			// preserve y values, kind of unsure why this is needed, but it makes the movement look nicer
 			v.y = m_Rigidbody2D.velocity.y;
-			// vl is overwritten at once, so the velocity becomes v turned by the transform's
-			// rotation; with no rotation it is v itself.
-			Vector3 vl = transform.InverseTransformDirection(m_Rigidbody2D.velocity);
-			vl = v;
-			m_Rigidbody2D.velocity = transform.TransformDirection(vl);
+			// The velocity becomes v turned by the transform's rotation; with no rotation it is v
+			// itself.
+			m_Rigidbody2D.velocity = transform.TransformDirection(v);
 
 
 		}

@@ -63,8 +63,8 @@ public class HighscoreController : MonoBehaviour
             }
             entryList.Insert(i, entry);
 
-            // Remove overflowing 11th Element from game Object list. Data should be dumped.
-            entryList.RemoveRange(10, 1);
+            // Remove the overflowing element past lineCount from the list. Data should be dumped.
+            entryList.RemoveRange(lineCount, 1);
 
             SaveList();
         }

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// Jobs that need a whole level, built by the example's own code.
+// What needs a whole level, built by the example's own code.
 public class LevelTests : EngineTest
 {
     private readonly GameController controller;
